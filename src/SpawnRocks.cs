@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Places rockCount rocks at random x on a fixed y, at least 2 units apart, and refills when at
+/// most one remains.
+/// </summary>
+public class SpawnRocks : MonoBehaviour
+{
+    private List<GameObject> rocks = new List<GameObject>();
+    public GameObject[] rock;
+    public int rockCount;
+    public float rockY;
+    public float rockMinX;
+    public float rockMaxX;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    public void CheckRocks(GameObject obj)
+    {
+        rocks.Remove(obj);
+
+        // Counts every RockController still in the scene, not the list, so rocks placed by other
+        // means count too.
+        if (FindObjectsOfType<RockController>().Length <= 1)
+        {
+            SetRocks();
+        }
+    }
+
+    public void SetRocks()
+    {
+        float rockX = Random.Range(rockMinX, rockMaxX);
+        for (int i = 0; i < rockCount; i++)
+        {
+            Vector3 spawnPos = new Vector3(rockX, rockY, 0);
+            if (i != 0)
+            {
+                // Rerolls until the new x is at least 2 units from each earlier rock. If the range
+                // cannot fit rockCount rocks this way, the loop never ends.
+                while (CheckRocksXDis(i, rockX))
+                {
+                    rockX = Random.Range(rockMinX, rockMaxX);
+                }
+
+                spawnPos = new Vector3(rockX, rockY, 0);
+            }
+
+            GameObject rocki = Instantiate(rock[Random.Range(0, rock.Length)], spawnPos, Quaternion.identity);
+            rocki.transform.parent = null;
+            rocks.Add(rocki);
+        }
+    }
+
+    bool CheckRocksXDis(int i, float rockX)
+    {
+        for (int j = i; j > 0; j--)
+        {
+            if (Mathf.Abs(rocks[j - 1].transform.position.x - rockX) < 2)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
