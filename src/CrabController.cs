@@ -35,6 +35,13 @@ public class CrabController : MonoBehaviour
     /// </summary>
     public int crabState;
     // 0 - nada, 1 - indo pra comida, 2 - já tem comida esperando onde jogar
+    /// <summary>
+    /// Names for the crabState values that FoodController sets.
+    /// </summary>
+    public static class CrabState
+    {
+        public const int Face = 0, Land = 0, Holded = 2, Throw = 3;
+    }
     public bool justLaunch;
     private LevelController levelController;
     private FoodButtons fb;
