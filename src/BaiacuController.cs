@@ -67,6 +67,10 @@ public class BaiacuController : MonoBehaviour
                 if(foods[i].equalD){
                             int lvl = FindAnyObjectByType<LevelSelectionControl>().level;
                                 foodTarget = foods[i].gameObject;
+                                if(lvl == 3){
+                                    FindAnyObjectByType<TextBalloonsController>().BaiacuText(transform.position);
+                                    gl.PauseBalloon(true);
+                                }
                                 goingToFood = true;
                                 break;
                     }
@@ -127,6 +131,10 @@ public class BaiacuController : MonoBehaviour
                             if(foods[i].selected){
                                 if(!foods[i].hasLaunch){
                                 foodTarget = foods[i].gameObject;
+                                if(FindAnyObjectByType<LevelSelectionControl>().level == 3){
+                                    FindAnyObjectByType<TextBalloonsController>().BaiacuText(transform.position);
+                                    gl.PauseBalloon(true);
+                                }
                                 goingToFood = true;
                                 lookingForFood = false;
                                 break;

@@ -112,7 +112,15 @@ public class GuaraController : MonoBehaviour
 
         sprite.DOFade(1f, guaraReachingTime);
 
-        Invoke("GuaraGettingHere2", guaraReachingTime);
+        if (levelSelect.level == 13)
+        {
+            FindAnyObjectByType<TextBalloonsController>().GuaraText(transform.position, transform.position.x > 0);
+            gl.PauseBalloon(true);
+        }
+        else
+        {
+            Invoke("GuaraGettingHere2", guaraReachingTime);
+        }
     }
 
     public void GuaraGettingHere2()

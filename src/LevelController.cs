@@ -403,7 +403,7 @@ public class LevelController : MonoBehaviour
         wrongFoodDiferentColor = false;
         tucano = true;
         baiacu = true;
-        guara = true;
+        guara = false;
     }
 
     private void Fase13()
@@ -424,7 +424,7 @@ public class LevelController : MonoBehaviour
         wrongFoodDiferentColor = false;
         tucano = true;
         baiacu = true;
-        guara = false;
+        guara = true;
     }
 
     private void Fase14()

@@ -175,6 +175,11 @@ public class TucanoController : MonoBehaviour
     void Hover()
     {
         int currentLevel = FindAnyObjectByType<LevelSelectionControl>().level;
+        if (currentLevel == 8)
+        {
+            FindAnyObjectByType<TextBalloonsController>().TucanoText(transform.position, goRight);
+            FindAnyObjectByType<GameLogic>().PauseBalloon(true);
+        }
 
         Invoke("FlyToSteal", hoverTime);
 
