@@ -8,8 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Object
     {
         internal bool destroyed;
@@ -33,7 +31,6 @@ namespace UnityEngine
             if (o is null || o.destroyed) return;
             Engine.destroyQueue.Add((o, Time.time + t));
         }
-        public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -49,9 +46,7 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.Find<T>(includeInactive).ToArray();
         public static T FindObjectOfType<T>() where T : Object => Engine.Find<T>(false).FirstOrDefault();
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => Engine.Find<T>(includeInactive).FirstOrDefault();
         public static T FindAnyObjectByType<T>() where T : Object => FindObjectOfType<T>();
-        public static T FindFirstObjectByType<T>() where T : Object => FindObjectOfType<T>();
     }
 
     public sealed class GameObject : Object
@@ -111,7 +106,6 @@ namespace UnityEngine
             for (Transform t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
             return default;
         }
-        public void SendMessage(string method) => Engine.Send(this, method, null);
     }
 
     public class Component : Object
@@ -126,7 +120,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public void SendMessage(string method) => gameObject.SendMessage(method);
 
         /// <summary>Engine components copy their own state when cloned; called on the copy.</summary>
         internal virtual void OnCloned() { }
@@ -148,11 +141,9 @@ namespace UnityEngine
     {
         public static void print(object message) => Debug.Log(message);
 
-        public void Invoke(string method, float time) => Engine.invokes.Add(new Engine.Pending { target = this, method = method, due = Time.time + time, repeat = -1 });
-        public void InvokeRepeating(string method, float time, float rate) => Engine.invokes.Add(new Engine.Pending { target = this, method = method, due = Time.time + time, repeat = rate });
+        public void Invoke(string method, float time) => Engine.invokes.Add(new Engine.Pending { target = this, method = method, due = Time.time + time });
         public void CancelInvoke() => Engine.invokes.RemoveAll(p => p.target == (object)this);
         public void CancelInvoke(string method) => Engine.invokes.RemoveAll(p => p.target == (object)this && p.method == method);
-        public bool IsInvoking(string method) => Engine.invokes.Any(p => p.target == (object)this && p.method == method);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -162,10 +153,6 @@ namespace UnityEngine
             Engine.Step(c);
             return c;
         }
-        public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.Call(this, method, null));
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.stack.Contains(routine)) c.done = true; }
-        public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
     }
 
     public class ScriptableObject : Object { }
@@ -181,10 +168,9 @@ namespace UnityEngine
     }
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
@@ -210,10 +196,8 @@ namespace UnityEngine
             if (before != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, before ? SelfAndDescendants().Select(t => t.gameObject).ToList() : new List<GameObject>());
         }
         public Transform root { get { var t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
-        public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         internal IEnumerable<Transform> SelfAndDescendants()
         {
             yield return this;
@@ -231,7 +215,6 @@ namespace UnityEngine
             Vector3 r = Quaternion.Inverse(localRotation) * (q - localPosition);
             return new Vector3(r.x / localScale.x, r.y / localScale.y, r.z / localScale.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 position
         {
             get => parentValue == null ? localPosition : parentValue.TransformPoint(localPosition);
@@ -242,29 +225,18 @@ namespace UnityEngine
             get => parentValue == null ? localRotation : parentValue.rotation * localRotation;
             set => localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale);
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
-        public void Rotate(Vector3 euler, Space space = Space.Self)
-        {
-            if (space == Space.Self) localRotation = localRotation * Quaternion.Euler(euler);
-            else rotation = Quaternion.Euler(euler) * rotation;
-        }
+        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 v, Space space = Space.Self) => position += space == Space.Self ? rotation * v : v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Translate(Vector3 v) => position += rotation * v;
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute(int minLines, int maxLines) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }

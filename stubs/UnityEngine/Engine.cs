@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal sealed class Pending { public object target; public string method; public float due, repeat; }
+        internal sealed class Pending { public object target; public string method; public float due; }
 
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -99,7 +99,7 @@ namespace UnityEngine
             foreach (var t in tickers.ToList()) t(Time.deltaTime);
             foreach (var p in invokes.Where(p => p.due <= Time.time).ToList())
             {
-                if (p.repeat < 0) invokes.Remove(p); else p.due += Math.Max(p.repeat, FrameStep);
+                invokes.Remove(p);
                 if (p.target is Object o && !o) { invokes.Remove(p); continue; }
                 Call(p.target, p.method, null);
             }
@@ -119,7 +119,6 @@ namespace UnityEngine
             {
                 case null: return true;
                 case WaitForSeconds _: return Time.time >= c.waitUntil;
-                case WaitForSecondsRealtime _: return Time.unscaledTime >= c.waitUntil;
                 case Coroutine inner: return inner.done;
                 case SceneManagement.AsyncOperation op: return op.isDone;
                 default: return true;
@@ -141,7 +140,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y;
                 if (y is WaitForSeconds w) c.waitUntil = Time.time + w.seconds;
-                if (y is WaitForSecondsRealtime r) c.waitUntil = Time.unscaledTime + r.seconds;
                 return;
             }
             c.done = true;
@@ -365,20 +363,17 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount { get; private set; }
         internal static void Advance(float step)
         {
             unscaledDeltaTime = step; deltaTime = step * timeScale;
-            unscaledTime += step; time += deltaTime; frameCount++;
+            unscaledTime += step; time += deltaTime;
         }
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.Error.WriteLine(message);
     }
 
     public static class Application

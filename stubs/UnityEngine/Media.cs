@@ -21,14 +21,13 @@ namespace UnityEngine
         public bool enabled = true;
         public Material material = new Material();
         public string sortingLayerName = "Default";
-        public int sortingOrder;
         internal override void OnCloned() { material = new Material(material); }
     }
 
     public sealed class SpriteRenderer : Renderer
     {
         public Color color = Color.white;
-        public bool flipX, flipY;
+        public bool flipX;
     }
 
     public sealed class ParticleSystem : Component
@@ -84,10 +83,8 @@ namespace UnityEngine
         public void ResetTrigger(string n) => parameters[n] = false;
         public void SetBool(string n, bool v) => parameters[n] = v;
         public void SetFloat(string n, float v) => parameters[n] = v;
-        public void SetInteger(string n, int v) => parameters[n] = v;
         public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
         public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0;
-        public int GetInteger(string n) => parameters.TryGetValue(n, out var v) && v is int i ? i : 0;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
             new AnimatorStateInfo { name = current?.name, length = current?.length ?? 0, normalizedTime = current == null ? 0 : stateTime / current.length };
@@ -135,8 +132,6 @@ namespace UnityEngine
 
         public void Play() { playing = true; played = 0; Record(clip, volume); }
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void UnPause() => playing = true;
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
         public void PlayOneShot(AudioClip c, float volumeScale) => Record(c, volume * volumeScale);
         void Record(AudioClip c, float v) => Engine.Played.Add($"{name}: {c?.name ?? "(no clip)"} ({(mute ? "muted" : v.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture))})");

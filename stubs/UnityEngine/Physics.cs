@@ -11,15 +11,11 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1;
-        public float mass = 1;
-        public bool simulated = true;
-        public bool isKinematic;
     }
 
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger = true;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal Vector2 Center => transform.TransformPoint(offset);
         internal Vector2 Scale { get { var s = transform.lossyScale; return new Vector2(Math.Abs(s.x), Math.Abs(s.y)); } }
@@ -39,7 +35,7 @@ namespace UnityEngine
 
     public sealed class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override bool Contains(Vector2 p) { var d = p - Center; var e = Extents; return Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y; }
         internal override Vector2 Extents => new Vector2(size.x * Scale.x / 2, size.y * Scale.y / 2);
     }
@@ -47,9 +43,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
@@ -67,7 +61,7 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
             if (direction != Vector2.zero) throw new NotSupportedException("Only point casts (Vector2.zero) are simulated.");
-            return new RaycastHit2D { collider = TopmostAt(origin), point = origin };
+            return new RaycastHit2D { collider = TopmostAt(origin) };
         }
 
         /// <summary>The collider nearest the camera (lowest z, then the newest) that holds the point.</summary>
@@ -96,7 +90,6 @@ namespace UnityEngine
         {
             foreach (var rb in Engine.Find<Rigidbody2D>(false).ToList())
             {
-                if (!rb.simulated || rb.isKinematic) continue;
                 rb.velocity += gravity * rb.gravityScale * dt;
                 if (rb.velocity != Vector2.zero) rb.transform.position += (Vector3)(rb.velocity * dt);
                 if (rb.angularVelocity != 0) rb.transform.Rotate(0, 0, rb.angularVelocity * dt);

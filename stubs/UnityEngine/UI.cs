@@ -19,7 +19,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction a) => listeners.Add(a);
-        public void RemoveListener(UnityAction a) => listeners.Remove(a);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
         internal override UnityEventBase Copy() { var e = (UnityEvent)MemberwiseClone(); e.listeners = listeners.ToList(); return e; }
@@ -29,7 +28,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg) { foreach (var l in listeners.ToList()) l(arg); }
         internal override UnityEventBase Copy() { var e = (UnityEvent<T0>)MemberwiseClone(); e.listeners = listeners.ToList(); return e; }
@@ -79,22 +77,15 @@ namespace UnityEngine.UI
             get => current;
             set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == current) return; current = v; onValueChanged.Invoke(v); }
         }
-        public void SetValueWithoutNotify(float v) => current = Mathf.Clamp(v, minValue, maxValue);
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex;
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(int index) => Engine.pendingScene = index;
         public static AsyncOperation LoadSceneAsync(int index) => Engine.loading = new AsyncOperation { scene = index };
-        public static Scene GetActiveScene() => new Scene { buildIndex = Engine.CurrentScene };
     }
 
     /// <summary>Progress rises over some frames to 0.9; the scene then loads at the end of the frame
@@ -125,7 +116,6 @@ namespace UnityEngine.Video
         public double length = 5;
         public double time { get; private set; }
         public bool isPlaying { get; private set; }
-        public bool isLooping;
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; time = 0; }
@@ -134,7 +124,7 @@ namespace UnityEngine.Video
             if (!isPlaying) return;
             time += Time.unscaledDeltaTime;
             if (time < length) return;
-            if (isLooping) time -= length; else isPlaying = false;
+            isPlaying = false;
             loopPointReached?.Invoke(this);
         }
     }
