@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The level scene's prefabs, built in code and kept out of the scene (Engine.Prefab): the food, the
-/// single and double birds with their flying bird and nest labels, the rocks and the win-game birds.
+/// single and double birds with their flying bird and nest labels, the rocks, the toucan, pufferfish
+/// and guará, and the win-game birds.
 /// Art is a blank placeholder.
 /// </summary>
 public static class LevelPrefabs
@@ -111,6 +112,61 @@ public static class LevelPrefabs
     {
         var go = Build.Obj(name);
         Build.Sprite("Sprite", go.transform);
+        return Keep(go);
+    }
+
+    /// <summary>The toucan: TucanoController with its body renderer and clips, an animator and the
+    /// collider a thrown rock hits.</summary>
+    public static GameObject Tucano()
+    {
+        var go = Build.Obj("Tucano");
+        go.AddComponent<Animator>().AddState("Fly");
+        go.AddComponent<CircleCollider2D>().radius = 0.8f;
+        var t = go.AddComponent<TucanoController>();
+        t.bodySpriteRenderer = Build.Sprite("Body", go.transform);
+        t.scream = new AudioClip("TucanoScream", 2);
+        t.hitByRock = new AudioClip("TucanoHit");
+        t.stealFood = new AudioClip("TucanoSteal");
+        return Keep(go);
+    }
+
+    /// <summary>The pufferfish: BaiacuController with its clips, an animator and its body.</summary>
+    public static GameObject Baiacu()
+    {
+        var go = Build.Obj("Baiacu");
+        Build.Sprite("Sprite", go.transform);
+        go.AddComponent<Animator>().AddState("Swim");
+        var b = go.AddComponent<BaiacuController>();
+        b.scream = new AudioClip("BaiacuScream", 2);
+        b.eatFood = new AudioClip("BaiacuEat");
+        return Keep(go);
+    }
+
+    /// <summary>The guará: GuaraController with its sprite, clips and animator; box colliders on its
+    /// body for rocks to hit; its charging effect and its beak (Bico, tagged BicoGuara, inactive),
+    /// which reaches down to the crab on the drained water's bottom when it stands at its go point.
+    /// It leaves totalTime after the water starts draining: 20 s leave it about timeLanded (10 s) on
+    /// the ground after the drain (6 s) and its arrival (3.1 s).</summary>
+    public static GameObject Guara()
+    {
+        var go = Build.Obj("Guara");
+        var g = go.AddComponent<GuaraController>();
+        g.totalTime = 20;
+        g.anim = go.AddComponent<Animator>().AddState("Fly");
+        g.sprite = Build.Sprite("Sprite", go.transform);
+        var body = go.AddComponent<BoxCollider2D>();
+        body.offset = new Vector2(0, 1.6f);
+        body.size = new Vector2(1.4f, 2);
+        var head = go.AddComponent<BoxCollider2D>();
+        head.offset = new Vector2(0.5f, 3);
+        head.size = new Vector2(0.8f, 0.8f);
+        g.bick = Build.Obj("Bico", go.transform, 0, -1.1f, false);
+        g.bick.tag = "BicoGuara";
+        g.bick.AddComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.6f);
+        g.chargingEffect = Build.Sprite("ChargingEffect", go.transform, 0, 1.6f, false).gameObject;
+        g.guaraHitRock = new AudioClip("GuaraHitRock");
+        g.waterDown = new AudioClip("WaterDown", 6);
+        g.waterUp = new AudioClip("WaterUp", 6);
         return Keep(go);
     }
 

@@ -1,10 +1,12 @@
+using Febucci.UI;
 using TMPro;
 using UnityEngine;
 
 /// <summary>
 /// Scene 2: a level, set up by LevelController from the level chosen in the menu (the kept
 /// LevelSelectionControl). The water spans x −8…8 and y −3.3…0.5 (the crab's limits), the nests stand
-/// at x ±6.5 above it, fruit comes in from the screen's left edge, rocks lie on the bottom.
+/// at x ±6.5 above it, fruit comes in from the screen's left edge, rocks lie on the bottom. The
+/// toucan, pufferfish and guará come on their schedule; their speech balloons introduce them.
 /// </summary>
 public static class LevelScene
 {
@@ -31,6 +33,9 @@ public static class LevelScene
         var food = LevelPrefabs.Food();
         var (birdSingle, birdDouble) = LevelPrefabs.Birds();
         logic.food = food;
+        // No wait before the timer, the obstacles and the first fruit: level 1's guide hands look
+        // for a fruit 0.1 s after the level starts (TutorialHands.StartFood).
+        logic.timeDelay = 0;
         spawnFoods.food = food;
         spawnBirds.birdSingle = birdSingle;
         spawnBirds.birdDouble = birdDouble;
@@ -95,6 +100,7 @@ public static class LevelScene
         Guides(canvas);
         Borders();
         Obstacles(obstacles, time, water.transform);
+        Balloons();
 
         var fast = global::Build.Add<FastFowardTime>("FastFowardTime");
         fast.timeSpeed = 2;
@@ -283,12 +289,8 @@ public static class LevelScene
         }
     }
 
-    /// <summary>
-    /// The obstacles' schedule (percentages of the level's time) and points.
-    /// ISSUE 6 goes here: the toucan, pufferfish and guará prefabs below are placeholders (each its
-    /// controller and the parts its code reaches) that only keep ObstaclesController from throwing;
-    /// issue 6 replaces them, fills in their clips and adds the TextBalloonsController.
-    /// </summary>
+    /// <summary>The obstacles' schedule (percentages of the level's time), points, sounds and
+    /// prefabs; the water they drain and the bubbles that stop meanwhile.</summary>
     static void Obstacles(ObstaclesController o, TimeController time, Transform water)
     {
         o.time = time;
@@ -314,23 +316,46 @@ public static class LevelScene
         o.bubbles = global::Build.Obj("Bubbles", t);
         o.water = water;
 
-        var tucano = global::Build.Obj("Tucano");
-        tucano.AddComponent<Animator>();
-        tucano.AddComponent<CircleCollider2D>();
-        tucano.AddComponent<TucanoController>().bodySpriteRenderer = global::Build.Sprite("Body", tucano.transform);
-        o.tucano = Engine.Prefab(tucano);
+        o.tucano = LevelPrefabs.Tucano();
+        o.baiacu = LevelPrefabs.Baiacu();
+        o.guara = LevelPrefabs.Guara();
+    }
 
-        var baiacu = global::Build.Obj("Baiacu");
-        baiacu.AddComponent<Animator>();
-        baiacu.AddComponent<BaiacuController>();
-        o.baiacu = Engine.Prefab(baiacu);
+    /// <summary>The speech balloons that introduce the pufferfish, the toucan and the guará: each an
+    /// inactive balloon with a typed label, placed beside the animal (the toucan's and the guará's
+    /// first one for an animal on the right, the second for one on the left).</summary>
+    static void Balloons()
+    {
+        var b = global::Build.Add<TextBalloonsController>("TextBalloonsController");
+        b.tucanoBalloonT = global::Build.Obj("TucanoBalloons", b.transform).transform;
+        b.tucanoBalloon = new GameObject[2];
+        b.tucanoTW = new TypewriterByCharacter[2];
+        b.guaraBalloonT = global::Build.Obj("GuaraBalloons", b.transform).transform;
+        b.guaraBalloon = new GameObject[2];
+        b.guaraTW = new TypewriterByCharacter[2];
+        for (int i = 0; i < 2; i++)
+        {
+            string side = i == 0 ? "Right" : "Left";
+            float x = i == 0 ? -3 : 3;
+            (b.tucanoBalloon[i], b.tucanoTW[i]) = Balloon("TucanoBalloon" + side, b.tucanoBalloonT, x, -1);
+            (b.guaraBalloon[i], b.guaraTW[i]) = Balloon("GuaraBalloon" + side, b.guaraBalloonT, x, 0);
+        }
+        b.baiacuBalloonT = global::Build.Obj("BaiacuBalloons", b.transform).transform;
+        (b.baiacuBalloon, b.baiacuTW) = Balloon("BaiacuBalloon", b.baiacuBalloonT, 2.5f, 1.5f);
+        // A private [SerializeField] field, set here as the scene file would set it.
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(TextBalloonsController).GetField("balloonLines", flags).SetValue(b, new[]
+        {
+            "Cuidado com o tucano! Jogue uma pedra nele.",
+            "Cuidado com o baiacu! Ele come sua fruta.",
+            "Cuidado com o guará! Fuja do bico dele.",
+        });
+    }
 
-        var guara = global::Build.Obj("Guara");
-        var g = guara.AddComponent<GuaraController>();
-        g.anim = guara.AddComponent<Animator>();
-        g.sprite = global::Build.Sprite("Sprite", guara.transform);
-        g.bick = global::Build.Obj("Bick", guara.transform, 0, 0, false);
-        g.chargingEffect = global::Build.Obj("ChargingEffect", guara.transform, 0, 0, false);
-        o.guara = Engine.Prefab(guara);
+    static (GameObject, TypewriterByCharacter) Balloon(string name, Transform parent, float x, float y)
+    {
+        var balloon = global::Build.Obj(name, parent, x, y, false);
+        global::Build.Sprite("Sprite", balloon.transform);
+        return (balloon, global::Build.WorldLabel("Text", balloon.transform).gameObject.AddComponent<TypewriterByCharacter>());
     }
 }
