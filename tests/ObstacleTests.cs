@@ -159,7 +159,7 @@ public class ObstacleTests
 
     // Job 19
     [Fact]
-    public void ThrownRocksSpinLeaveTheScreenAndAreRestockedAfterTheLast()
+    public void ThrownRocksSpinLeaveTheScreenAndAreRestockedWhenOneIsLeft()
     {
         Level(11);
         Play.Do("wait 0.2");
@@ -174,16 +174,13 @@ public class ObstacleTests
         Assert.NotEqual(Quaternion.identity, rock.transform.rotation);
         Play.Do("wait 1.5");
         Assert.False(rock);
-        // The rock that leaves counts itself: the last one to go brings three new ones.
-        for (int left = 2; left > 0; left--)
-        {
-            Assert.Equal(left, Object.FindObjectsOfType<RockController>().Length);
-            rock = One<RockController>();
-            PickRock(rock);
-            Play.Do($"drag {At(rock.transform.position)} {At(rock.transform.position + new Vector3(0, -3))}", "wait 1.5");
-            Assert.False(rock);
-        }
-        Assert.Equal(3, Object.FindObjectsOfType<RockController>().Count(r => !r.hasLaunch));
+        // The second rock to go leaves one, and three new ones come.
+        Assert.Equal(2, Object.FindObjectsOfType<RockController>().Length);
+        rock = One<RockController>();
+        PickRock(rock);
+        Play.Do($"drag {At(rock.transform.position)} {At(rock.transform.position + new Vector3(0, -3))}", "wait 1.5");
+        Assert.False(rock);
+        Assert.Equal(4, Object.FindObjectsOfType<RockController>().Length);
         // Fruit that drifts off the screen goes too.
         Until(() => !fruit, 25);
         Assert.True(fruit.transform.position.x > 9.4f);
