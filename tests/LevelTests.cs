@@ -1,53 +1,11 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>Scene 2, a level: one test a job (7–15, 23), then the rules they rest on.</summary>
 public class LevelTests
 {
-    /// <summary>A new run that opens level n, the level carried as the menu carries it.</summary>
-    static void Level(int n, bool mobile = false, int seed = 1, bool mouse = false)
-    {
-        Play.Start(mobile);
-        UnityEngine.Random.InitState(seed);
-        if (mouse) PlayerPrefs.SetInt("TouchControls", 1);
-        new GameObject("LevelSelectionControl").AddComponent<LevelSelectionControl>().level = n;
-        Engine.LoadScene(2);
-    }
-
-    static string At(Vector3 p) => p.x.ToString("0.###", CultureInfo.InvariantCulture) + " " + p.y.ToString("0.###", CultureInfo.InvariantCulture);
-    static string S(float seconds) => seconds.ToString("0.###", CultureInfo.InvariantCulture);
-    static T One<T>() where T : Object => Object.FindObjectOfType<T>();
-    static FoodController Fruit() => Object.FindObjectsOfType<FoodController>().Last();
-    static CrabController Crab => One<CrabController>();
-    static string Text(string name) => Play.Find(name).GetComponent<TMPro.TMP_Text>().text;
-    static bool Shown(string name) => Play.Find(name) != null;
-
-    /// <summary>Keyboard: swims level with the fruit, then left until it is in reach.</summary>
-    static void SwimTo(FoodController f)
-    {
-        float dy = f.transform.position.y - Crab.transform.position.y;
-        if (Mathf.Abs(dy) > 0.05f) Play.Do($"hold {(dy > 0 ? "UpArrow" : "DownArrow")} {S(Mathf.Abs(dy) / Crab.swimSpeed)}");
-        float dx = Crab.transform.position.x - f.transform.position.x;
-        Play.Do($"hold LeftArrow {S((dx - 1) / (Crab.swimSpeed + 1))}");
-    }
-
-    /// <summary>Clicks the middle of slice i of the held fruit.</summary>
-    static void Slice(FoodController f, int i)
-    {
-        float a = (360f / f.slices * (i + 0.5f) + 270) * Mathf.Deg2Rad;
-        Play.Do("click " + At(f.transform.position + new Vector3(Mathf.Cos(a), Mathf.Sin(a)) * 0.6f));
-    }
-
-    /// <summary>Drags from the held fruit so that it flies onto the target in T seconds, and lets go.</summary>
-    static void Throw(FoodController f, Vector3 target, float T = 0.8f)
-    {
-        Vector3 p = f.transform.position;
-        var v = new Vector3((target.x - p.x) / T, (target.y - p.y) / T - 0.5f * Physics2D.gravity.y * T);
-        Play.Do($"drag {At(p)} {At(p - v / f.power)}");
-    }
-
     static float Sun => One<TimeController>().sunSpriteRenderer.material.GetFloat("_Arc1");
 
     static BirdController Bird(int denominator) => Object.FindObjectsOfType<BirdController>().First(b => b.denominator == denominator);
@@ -124,7 +82,7 @@ public class LevelTests
         Play.Do("ui Plus");
         Assert.Equal("1", Text("Numerator"));
         var bird = One<BirdController>();
-        Throw(f, bird.transform.position);
+        Throw(f.transform, f.power, bird.transform.position);
         Play.Do("wait 1");
         Assert.Equal("2", bird.nestDController.numerator1T.text);
         Assert.Empty(Engine.Errors);
@@ -145,7 +103,7 @@ public class LevelTests
         Assert.Equal("4", Text("Denominator"));
         Assert.True(Shown("DicaTraj"));
         var bird = One<BirdController>();
-        Throw(f, bird.transform.position);
+        Throw(f.transform, f.power, bird.transform.position);
         Play.Do("wait 1");
         Assert.False(f);
         Assert.Equal("2", bird.nestDController.numerator1T.text);
@@ -165,7 +123,7 @@ public class LevelTests
         Play.Do("key E", "wait 0.3");
         for (int i = 0; i < 3; i++) Slice(f, i);
         Assert.Equal("3", Text("Numerator"));
-        Throw(f, One<BirdController>().transform.position);
+        Throw(f.transform, f.power, One<BirdController>().transform.position);
         Play.Do("wait 1");
         Assert.Null(One<BirdController>());
         Assert.NotNull(One<BirdFlyingController>());
@@ -296,7 +254,7 @@ public class LevelTests
         Play.Do("click " + At(f.transform.position), "wait 3");
         Assert.True(f.selected);
         Slice(f, 0);
-        Throw(f, Bird(7).transform.position);
+        Throw(f.transform, f.power, Bird(7).transform.position);
         foreach (var b in Object.FindObjectsOfType<BirdController>()) b.anim[0].ResetTrigger("Cry");
         float sun = Sun, time = Time.time;
         Play.Do("wait 1");

@@ -1,29 +1,14 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 using Object = UnityEngine.Object;
 
 /// <summary>The obstacles, rocks, balloons and guides of a level: one test a job (16–21), then the
 /// rules they rest on. The seeds fix when the fruit and the animals come.</summary>
 public class ObstacleTests
 {
-    /// <summary>A new run that opens level n, the level carried as the menu carries it.</summary>
-    static void Level(int n, int seed = 1)
-    {
-        Play.Start();
-        UnityEngine.Random.InitState(seed);
-        new GameObject("LevelSelectionControl").AddComponent<LevelSelectionControl>().level = n;
-        Engine.LoadScene(2);
-    }
-
-    static string At(Vector3 p) => p.x.ToString("0.###", CultureInfo.InvariantCulture) + " " + p.y.ToString("0.###", CultureInfo.InvariantCulture);
-    static string S(float seconds) => seconds.ToString("0.###", CultureInfo.InvariantCulture);
-    static T One<T>() where T : Object => Object.FindObjectOfType<T>();
-    static FoodController Fruit() => Object.FindObjectsOfType<FoodController>().LastOrDefault();
-    static CrabController Crab => One<CrabController>();
-    static bool Shown(string name) => Play.Find(name) != null;
     static AudioSource Music(string name) => Play.Find(name).GetComponent<AudioSource>();
 
     /// <summary>Lets time pass a tenth of a second at a time until the condition holds.</summary>
@@ -36,10 +21,8 @@ public class ObstacleTests
     /// <summary>Keyboard: swims level with the fruit, then left until in reach, and picks it up.</summary>
     static void PickFruit(FoodController f)
     {
-        float dy = f.transform.position.y - Crab.transform.position.y;
-        if (Mathf.Abs(dy) > 0.05f) Play.Do($"hold {(dy > 0 ? "UpArrow" : "DownArrow")} {S(Mathf.Abs(dy) / Crab.swimSpeed)}");
-        float dx = Crab.transform.position.x - f.transform.position.x;
-        Play.Do($"hold LeftArrow {S((dx - 1) / (Crab.swimSpeed + 1))}", "key E");
+        SwimTo(f);
+        Play.Do("key E");
         Assert.True(f.selected);
     }
 
@@ -50,21 +33,6 @@ public class ObstacleTests
         float dx = r.transform.position.x - Crab.transform.position.x;
         Play.Do($"hold {(dx > 0 ? "RightArrow" : "LeftArrow")} {S(Mathf.Abs(dx) / Crab.swimSpeed)}", "key E");
         Assert.True(r.selected);
-    }
-
-    /// <summary>Drags from the held thing so that it flies onto the target in T seconds, and lets go.</summary>
-    static void Throw(Transform held, float power, Vector3 target, float T = 0.8f)
-    {
-        Vector3 p = held.position;
-        var v = new Vector3((target.x - p.x) / T, (target.y - p.y) / T - 0.5f * Physics2D.gravity.y * T);
-        Play.Do($"drag {At(p)} {At(p - v / power)}");
-    }
-
-    /// <summary>Clicks the middle of slice i of the held fruit.</summary>
-    static void Slice(FoodController f, int i)
-    {
-        float a = (360f / f.slices * (i + 0.5f) + 270) * Mathf.Deg2Rad;
-        Play.Do("click " + At(f.transform.position + new Vector3(Mathf.Cos(a), Mathf.Sin(a)) * 0.6f));
     }
 
     static string[] Numerators() => Object.FindObjectsOfType<BirdController>().OrderBy(b => b.transform.position.x).Select(b => b.nestDController.numerator1T.text).ToArray();
