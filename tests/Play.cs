@@ -23,6 +23,7 @@ public static class Play
         if (!keepPrefs || PrefsFile == null) PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
         Engine.PrefsPath = PrefsFile;
         Application.isMobilePlatform = mobile;
+        UnityEngine.Random.InitState(0);
         Host.Start();
     }
 
