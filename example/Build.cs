@@ -75,4 +75,39 @@ public static class Build
         Engine.Prefab(go);
         return go.AddComponent<T>();
     }
+
+    /// <summary>A sound effect: its volume follows the effects option.</summary>
+    public static AudioSource Fx(GameObject go, string clip)
+    {
+        var a = Audio(go, clip);
+        go.AddComponent<FX>();
+        return a;
+    }
+
+    /// <summary>The effect objects the scripts find: FoodSound, BirdSound and RightSound.</summary>
+    public static void Sounds()
+    {
+        var food = Add<FoodSound>("FoodSound");
+        Fx(food.gameObject, "FoodCut");
+        food.foodCut = new AudioClip("FoodCut");
+        food.foodThrow = new AudioClip("FoodThrow");
+        var bird = Add<BirdSound>("BirdSound");
+        Fx(bird.gameObject, "BirdSingle");
+        bird.birdSingleAudio = new AudioClip("BirdSingle");
+        bird.birdDoubleAudio = new AudioClip("BirdDouble");
+        bird.birdFull1 = new AudioClip("BirdFull1");
+        bird.birdFull2 = new AudioClip("BirdFull2");
+        Fx(Add<RightSound>("RightSound").gameObject, "Right");
+    }
+
+    /// <summary>Two toggles of which one is on, as in a toggle group: switching one on switches the other off.</summary>
+    public static void OneOf(Toggle a, Toggle b)
+    {
+        a.onValueChanged.AddListener(on => { if (on) b.isOn = false; });
+        b.onValueChanged.AddListener(on => { if (on) a.isOn = false; });
+    }
+
+    /// <summary>Sets a private [SerializeField] field, as the scene file would set it.</summary>
+    public static void SetField(object target, string field, object value) =>
+        target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 }

@@ -10,15 +10,13 @@ using UnityEngine;
 /// </summary>
 public static class LevelPrefabs
 {
-    static GameObject Keep(GameObject go) => Engine.Prefab(go);
-
     /// <summary>Tag Food: FoodController with its slice and outline renderers and segment, highlight,
     /// a collider the size of the fruit and a body without gravity.</summary>
     public static GameObject Food()
     {
         var go = Build.Obj("Food");
         go.tag = "Food";
-        var segment = Keep(Build.Obj("Segment"));
+        var segment = Engine.Prefab(Build.Obj("Segment"));
         segment.AddComponent<SpriteRenderer>();
         var f = go.AddComponent<FoodController>();
         f.sliceSpriteRenderer = Build.Sprite("Slices", go.transform);
@@ -28,7 +26,7 @@ public static class LevelPrefabs
         go.AddComponent<InteractableHighlight>().highlight = Build.Obj("Highlight", go.transform, 0, 0, false);
         go.AddComponent<CircleCollider2D>().radius = 1;
         go.AddComponent<Rigidbody2D>().gravityScale = 0;
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>Tag Rock: RockController, highlight, collider and a body without gravity until thrown.</summary>
@@ -41,7 +39,7 @@ public static class LevelPrefabs
         go.AddComponent<InteractableHighlight>().highlight = Build.Obj("Highlight", go.transform, 0, 0, false);
         go.AddComponent<CircleCollider2D>().radius = 0.5f;
         go.AddComponent<Rigidbody2D>().gravityScale = 0;
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>A bird that has eaten: its animator starts in "Flying", so it takes its dolly cart at once.</summary>
@@ -51,7 +49,7 @@ public static class LevelPrefabs
         Build.Sprite("Sprite", go.transform);
         go.AddComponent<Animator>().AddState("Flying");
         go.AddComponent<BirdFlyingController>();
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>The fraction over a nest: one fraction, or two (sum above, one bird's part below).</summary>
@@ -67,7 +65,7 @@ public static class LevelPrefabs
             n.numerator2T = Build.WorldLabel("Numerator2", go.transform, 0.8f, 0.3f);
             n.denominator2T = Build.WorldLabel("Denominator2", go.transform, 0.8f, -0.3f);
         }
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>BirdSingle or BirdDouble: BirdController with one or two slice renderers, animators and
@@ -95,7 +93,7 @@ public static class LevelPrefabs
         b.birdDivisorSingle = divisorSingle;
         b.birdDivisorDouble = divisorDouble;
         go.AddComponent<CircleCollider2D>().radius = 1;
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>Both birds, sharing one flying bird and one pair of nest labels.</summary>
@@ -112,7 +110,7 @@ public static class LevelPrefabs
     {
         var go = Build.Obj(name);
         Build.Sprite("Sprite", go.transform);
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>The toucan: TucanoController with its body renderer and clips, an animator and the
@@ -127,7 +125,7 @@ public static class LevelPrefabs
         t.scream = new AudioClip("TucanoScream", 2);
         t.hitByRock = new AudioClip("TucanoHit");
         t.stealFood = new AudioClip("TucanoSteal");
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>The pufferfish: BaiacuController with its clips, an animator and its body.</summary>
@@ -139,7 +137,7 @@ public static class LevelPrefabs
         var b = go.AddComponent<BaiacuController>();
         b.scream = new AudioClip("BaiacuScream", 2);
         b.eatFood = new AudioClip("BaiacuEat");
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>The guará: GuaraController with its sprite, clips and animator; box colliders on its
@@ -167,7 +165,7 @@ public static class LevelPrefabs
         g.guaraHitRock = new AudioClip("GuaraHitRock");
         g.waterDown = new AudioClip("WaterDown", 6);
         g.waterUp = new AudioClip("WaterUp", 6);
-        return Keep(go);
+        return Engine.Prefab(go);
     }
 
     /// <summary>A dolly cart on a straight path from one world point to another.</summary>

@@ -21,7 +21,7 @@ public static class LevelScene
         var levelController = global::Build.Add<LevelController>("LevelController");
         var logic = global::Build.Add<GameLogic>("GameLogic");
         levelController.transform.parent = logic.transform;
-        Fx(logic.gameObject, "Win");
+        global::Build.Fx(logic.gameObject, "Win");
         var spawnBirds = global::Build.Add<SpawnBirds>("SpawnBirds", logic.transform);
         var spawnFoods = global::Build.Add<SpawnFoods>("SpawnFoods", logic.transform);
         var spawnRocks = global::Build.Add<SpawnRocks>("SpawnRocks", logic.transform);
@@ -71,13 +71,13 @@ public static class LevelScene
         time.blink = global::Build.Sprite("Blink", time.transform, 0, 4.2f);
         time.blinkColor = Color.red;
         time.blink2 = global::Build.Obj("Blink2", time.transform, 0, 4.2f, false);
-        Fx(time.gameObject, "Wrong");
+        global::Build.Fx(time.gameObject, "Wrong");
 
         // Art.
         logic.background1 = global::Build.Sprite("Background1", null).gameObject;
         logic.background2 = global::Build.Sprite("Background2", null).gameObject;
         var water = global::Build.Sprite("Water", null, 0, -1.5f).gameObject;
-        Fx(water, "Water");
+        global::Build.Fx(water, "Water");
 
         // Musics: the main one, low time, pufferfish, guará; and the win, win-game and lose clips.
         logic.backgorundMusic = new AudioSource[4];
@@ -94,7 +94,7 @@ public static class LevelScene
 
         var canvas = Screens(logic, time);
         Crab(logic);
-        Sounds();
+        global::Build.Sounds();
         Flights();
         WinGame();
         Guides(canvas);
@@ -112,14 +112,6 @@ public static class LevelScene
         change.musicT = new[] { global::Build.Obj("MusicTrack1", change.transform), global::Build.Obj("MusicTrack2", change.transform) };
         change.active = true;
         global::Build.Add<SoundsController>("SoundsController");
-    }
-
-    /// <summary>A sound effect: its volume follows the effects option.</summary>
-    static AudioSource Fx(GameObject go, string clip)
-    {
-        var a = global::Build.Audio(go, clip);
-        go.AddComponent<FX>();
-        return a;
     }
 
     /// <summary>The canvas: level text, tips, options (with the controls and timer toggles), win,
@@ -140,9 +132,7 @@ public static class LevelScene
         global::Build.Button("VoltarMenu", options.transform, logic.VoltarMenu);
         var teclado = global::Build.Toggle("OptionsTeclado", options.transform, logic.OptionsTeclado);
         var mouse = global::Build.Toggle("OptionsMouse", options.transform, logic.OptionsMouse);
-        // One of the two is on, as in a toggle group.
-        teclado.onValueChanged.AddListener(on => { if (on) mouse.isOn = false; });
-        mouse.onValueChanged.AddListener(on => { if (on) teclado.isOn = false; });
+        global::Build.OneOf(teclado, mouse);
         logic.teclado = teclado;
         logic.mouse = mouse;
         time.timeToggle = global::Build.Toggle("PauseTime", options.transform, time.PauseTime);
@@ -202,22 +192,6 @@ public static class LevelScene
         var dot = global::Build.Obj("Dot");
         dot.AddComponent<SpriteRenderer>();
         trajectory.trajectory = Engine.Prefab(dot);
-    }
-
-    static void Sounds()
-    {
-        var food = global::Build.Add<FoodSound>("FoodSound");
-        Fx(food.gameObject, "FoodCut");
-        food.foodCut = new AudioClip("FoodCut");
-        food.foodThrow = new AudioClip("FoodThrow");
-        var bird = global::Build.Add<BirdSound>("BirdSound");
-        Fx(bird.gameObject, "BirdSingle");
-        bird.birdSingleAudio = new AudioClip("BirdSingle");
-        bird.birdDoubleAudio = new AudioClip("BirdDouble");
-        bird.birdFull1 = new AudioClip("BirdFull1");
-        bird.birdFull2 = new AudioClip("BirdFull2");
-        var right = global::Build.Add<RightSound>("RightSound");
-        Fx(right.gameObject, "Right");
     }
 
     /// <summary>Where fed birds fly: points for each side and bird, and six carts (single right and
@@ -302,17 +276,17 @@ public static class LevelScene
         o.tucanoSpawnPoint = global::Build.Obj("TucanoSpawnPoint", t, 11, 4).transform;
         o.tucanoHoverPoint = global::Build.Obj("TucanoHoverPoint", t, 4.5f, 3.5f).transform;
         o.tucanoGoAwayPoint = global::Build.Obj("TucanoGoAwayPoint", t, 11, 6).transform;
-        o.tucanoAudio = Fx(global::Build.Obj("TucanoAudio", t), "Tucano");
+        o.tucanoAudio = global::Build.Fx(global::Build.Obj("TucanoAudio", t), "Tucano");
         o.baiacuSpawnPoint = global::Build.Obj("BaiacuSpawnPoint", t, -11, -2).transform;
         o.baiacuStartPoint = global::Build.Obj("BaiacuStartPoint", t, -5, -2).transform;
         o.baiacuGoAwayPoint = global::Build.Obj("BaiacuGoAwayPoint", t, -11, -4).transform;
-        o.baiacuAudio = Fx(global::Build.Obj("BaiacuAudio", t), "Baiacu");
+        o.baiacuAudio = global::Build.Fx(global::Build.Obj("BaiacuAudio", t), "Baiacu");
         var guaraSpawn = global::Build.Obj("GuaraSpawnPoint", t, 11, 3);
-        Fx(guaraSpawn, "GuaraScream");
+        global::Build.Fx(guaraSpawn, "GuaraScream");
         o.guaraSpawnPoint = guaraSpawn.transform;
         o.guaraGoPoint = global::Build.Obj("GuaraGoPoint", t, 5, -2).transform;
         o.guaraGoAwayPoint = global::Build.Obj("GuaraGoAwayPoint", t, 11, 6).transform;
-        o.guaraAttack = Fx(global::Build.Obj("GuaraAttack", t), "GuaraAttack");
+        o.guaraAttack = global::Build.Fx(global::Build.Obj("GuaraAttack", t), "GuaraAttack");
         o.bubbles = global::Build.Obj("Bubbles", t);
         o.water = water;
 
@@ -342,9 +316,7 @@ public static class LevelScene
         }
         b.baiacuBalloonT = global::Build.Obj("BaiacuBalloons", b.transform).transform;
         (b.baiacuBalloon, b.baiacuTW) = Balloon("BaiacuBalloon", b.baiacuBalloonT, 2.5f, 1.5f);
-        // A private [SerializeField] field, set here as the scene file would set it.
-        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        typeof(TextBalloonsController).GetField("balloonLines", flags).SetValue(b, new[]
+        global::Build.SetField(b, "balloonLines", new[]
         {
             "Cuidado com o tucano! Jogue uma pedra nele.",
             "Cuidado com o baiacu! Ele come sua fruta.",

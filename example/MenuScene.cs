@@ -49,10 +49,8 @@ public static class MenuScene
             locks[i] = global::Build.Sprite("Lock", buttons[i].transform).gameObject;
         }
         var progression = global::Build.Add<LevelProgressionSave>("LevelProgressionSave");
-        // Its arrays are private [SerializeField] fields, set here as the scene file would set them.
-        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        typeof(LevelProgressionSave).GetField("levelButtons", flags).SetValue(progression, buttons);
-        typeof(LevelProgressionSave).GetField("levelButtonsLocks", flags).SetValue(progression, locks);
+        global::Build.SetField(progression, "levelButtons", buttons);
+        global::Build.SetField(progression, "levelButtonsLocks", locks);
         global::Build.Button("GiveAllLevels", selecao, menu.GiveAllLevels);
         global::Build.Button("RemoveSaves", selecao, menu.RemoveSaves);
         global::Build.Button("JogarVoltar", selecao, menu.JogarVoltar);
@@ -86,9 +84,7 @@ public static class MenuScene
         var controls = (menu.opcoesControlPanel = global::Build.Obj("OpcoesControlPanel", canvas, 0, 0, false)).transform;
         menu.teclado = global::Build.Toggle("OpcoesTeclado", controls, menu.OpcoesTeclado);
         menu.mouse = global::Build.Toggle("OpcoesMouse", controls, menu.OpcoesMouse);
-        // The two toggles form a group: switching one on switches the other off.
-        menu.teclado.onValueChanged.AddListener(on => { if (on) menu.mouse.isOn = false; });
-        menu.mouse.onValueChanged.AddListener(on => { if (on) menu.teclado.isOn = false; });
+        global::Build.OneOf(menu.teclado, menu.mouse);
         global::Build.Button("OpcoesControlsVoltar", controls, menu.OpcoesControlsVoltar);
 
         // Left inactive in the menu (the F switch is the level's): its Start would unmute the first
@@ -104,21 +100,7 @@ public static class MenuScene
             change.musicT[i] = global::Build.Label("MusicT" + (i + 1), canvas, "Música " + (i + 1)).gameObject;
             change.musicT[i].SetActive(i == 0);
         }
-        var foodSound = global::Build.Add<FoodSound>("FoodSound");
-        foodSound.gameObject.AddComponent<FX>();
-        global::Build.Audio(foodSound.gameObject, "FoodCut");
-        foodSound.foodCut = new AudioClip("FoodCut");
-        foodSound.foodThrow = new AudioClip("FoodThrow");
-        var birdSound = global::Build.Add<BirdSound>("BirdSound");
-        birdSound.gameObject.AddComponent<FX>();
-        global::Build.Audio(birdSound.gameObject, "BirdSingle");
-        birdSound.birdSingleAudio = new AudioClip("BirdSingle");
-        birdSound.birdDoubleAudio = new AudioClip("BirdDouble");
-        birdSound.birdFull1 = new AudioClip("BirdFull1");
-        birdSound.birdFull2 = new AudioClip("BirdFull2");
-        var rightSound = global::Build.Add<RightSound>("RightSound");
-        rightSound.gameObject.AddComponent<FX>();
-        global::Build.Audio(rightSound.gameObject, "Right");
+        global::Build.Sounds();
 
         // The menu animals come from off screen (x beyond ±8.9) to their places.
         var points = global::Build.Obj("Points").transform;
