@@ -267,6 +267,11 @@ public class CrabController : MonoBehaviour
                         last.GetComponent<FoodController>().EnableAllFoodColiders(true);
                     }
 
+                    if (last.GetComponent<RockController>() != null)
+                    {
+                        FindObjectOfType<SpawnRocks>().CheckRocks(last);
+                    }
+
                     Destroy(last);
 
                     StoppedHolding();
@@ -342,6 +347,11 @@ public class CrabController : MonoBehaviour
         if (SetMobile.isMobile)
         {
             fb.Activate(false);
+        }
+
+        if (last.GetComponent<RockController>() != null)
+        {
+            FindObjectOfType<SpawnRocks>().CheckRocks(last);
         }
 
         Destroy(last);

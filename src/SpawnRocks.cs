@@ -25,8 +25,8 @@ public class SpawnRocks : MonoBehaviour
         rocks.Remove(obj);
 
         // Counts every RockController still in the scene, not the list, so rocks placed by other
-        // means count too; obj is one of them until it is destroyed at the end of the frame.
-        if (FindObjectsOfType<RockController>().Length <= 2)
+        // means count too.
+        if (FindObjectsOfType<RockController>().Length <= 1)
         {
             SetRocks();
         }

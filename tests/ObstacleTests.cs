@@ -35,6 +35,14 @@ public class ObstacleTests
         Assert.True(r.selected);
     }
 
+    /// <summary>A restock: three rocks on the ground, each at least 2 apart.</summary>
+    static void AssertThreeNewRocksApart()
+    {
+        var xs = Object.FindObjectsOfType<RockController>().Select(r => r.transform.position.x).ToArray();
+        Assert.Equal(3, xs.Length);
+        Assert.All(xs, a => Assert.Equal(1, xs.Count(b => Mathf.Abs(a - b) < 2)));
+    }
+
     static string[] Numerators() => Object.FindObjectsOfType<BirdController>().OrderBy(b => b.transform.position.x).Select(b => b.nestDController.numerator1T.text).ToArray();
 
     // Job 16
@@ -127,7 +135,7 @@ public class ObstacleTests
 
     // Job 19
     [Fact]
-    public void ThrownRocksSpinLeaveTheScreenAndAreRestockedWhenOneIsLeft()
+    public void ThrownRocksSpinLeaveTheScreenAndAreRestockedAfterTheLast()
     {
         Level(11);
         Play.Do("wait 0.2");
@@ -142,13 +150,16 @@ public class ObstacleTests
         Assert.NotEqual(Quaternion.identity, rock.transform.rotation);
         Play.Do("wait 1.5");
         Assert.False(rock);
-        // The second rock to go leaves one, and three new ones come.
-        Assert.Equal(2, Object.FindObjectsOfType<RockController>().Length);
-        rock = One<RockController>();
-        PickRock(rock);
-        Play.Do($"drag {At(rock.transform.position)} {At(rock.transform.position + new Vector3(0, -3))}", "wait 1.5");
-        Assert.False(rock);
-        Assert.Equal(4, Object.FindObjectsOfType<RockController>().Length);
+        // The rock that leaves counts itself: the last one to go brings three new ones.
+        for (int left = 2; left > 0; left--)
+        {
+            Assert.Equal(left, Object.FindObjectsOfType<RockController>().Length);
+            rock = One<RockController>();
+            PickRock(rock);
+            Play.Do($"drag {At(rock.transform.position)} {At(rock.transform.position + new Vector3(0, -3))}", "wait 1.5");
+            Assert.False(rock);
+        }
+        AssertThreeNewRocksApart();
         // Fruit that drifts off the screen goes too.
         Until(() => !fruit, 25);
         Assert.True(fruit.transform.position.x > 9.4f);
@@ -228,6 +239,23 @@ public class ObstacleTests
         Assert.False(tucano);
         Until(() => Fruit() != null, 3);
         Assert.False(One<ObstaclesController>().paused);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DroppedRocksAreHandedOnSoTheLastOneDroppedBringsThreeNew()
+    {
+        Level(8);
+        Until(() => Time.timeScale == 0, 10);
+        Play.Do("wait 3", "key Return");
+        var first = Object.FindObjectsOfType<RockController>();
+        foreach (var rock in first)
+        {
+            PickRock(rock);
+            Play.Do("key E", "wait 0.1");
+            Assert.False(rock);
+        }
+        AssertThreeNewRocksApart();
         Assert.Empty(Engine.Errors);
     }
 
