@@ -167,13 +167,14 @@ public static class MenuScene
         menu.menuArarinha = ararinha;
         menu.menuBird = bird;
 
-        // The animated tutorial: a world scene shown over the menu, with its End button and win panel.
+        // The animated tutorial: a world scene shown over the menu, with its End button.
         var screen = (tutorial.tutorialPanel = global::Build.Obj("TutorialScreen", null, 0, 0, false)).transform;
         global::Build.Button("End", screen, tutorial.End);
-        tutorial.win = global::Build.Obj("TutorialWin", screen, 0, 0, false);
-        global::Build.Label("WinText", tutorial.win.transform, "Muito bem!");
 
+        // The win panel belongs to level 1's PC tutorial, whose flying bird calls WinScreen: End hides it with that panel.
         var pc1 = (tutorial.tutorialLevel1PC = global::Build.Obj("TutorialLevel1PC", screen, 0, 0, false)).transform;
+        tutorial.win = global::Build.Obj("TutorialWin", pc1, 0, 0, false);
+        global::Build.Label("WinText", tutorial.win.transform, "Muito bem!");
         var food = global::Build.Add<FoodControllerTutorial>("TutorialFood", pc1, -4, -1);
         food.tag = "Food";
         food.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;

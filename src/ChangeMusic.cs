@@ -16,7 +16,7 @@ public class ChangeMusic : MonoBehaviour
             return;
         }
         // Starts on the first track with its matching toggle object shown.
-        musics[0].mute = false;
+        musics[0].mute = PlayerPrefs.GetInt("MusicToggle") == 1;
         musics[1].mute = true;
         musicT[0].SetActive(true);
         musicT[1].SetActive(false);
@@ -28,14 +28,14 @@ public class ChangeMusic : MonoBehaviour
         }
         if(musicPlaying){
             musicPlaying = false;
-            musics[0].mute = false;
+            musics[0].mute = PlayerPrefs.GetInt("MusicToggle") == 1;
             musics[1].mute = true;
             musicT[0].SetActive(true);
             musicT[1].SetActive(false);
         } else{
             musicPlaying = true;
             musics[0].mute = true;
-            musics[1].mute = false;
+            musics[1].mute = PlayerPrefs.GetInt("MusicToggle") == 1;
             musicT[0].SetActive(false);
             musicT[1].SetActive(true);
         }

@@ -109,6 +109,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void ASavedMusicMuteHoldsInTheLevelAndAfterTheMusicSwitch()
+    {
+        Play.Start();
+        Play.Do("wait 9", "wait 1", "ui Opcoes", "ui OpcoesMusic", "ui ToogleMusic", "ui OpcoesMusicVoltar", "ui OpcoesVoltar", "ui Jogar", "ui Fase1", "wait 1");
+        Assert.Equal(2, Engine.CurrentScene);
+        Assert.True(Get<AudioSource>("Music").mute);
+        Play.Do("key F");
+        Assert.True(Get<AudioSource>("Music").mute);
+        Assert.True(Get<AudioSource>("MusicAlt").mute);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void Fase1LoadsTheLevelSceneWithLevel1Chosen()
     {
         Play.Start();
@@ -150,6 +163,9 @@ public class MenuTests
         Assert.Contains(Engine.Played, p => p.StartsWith("BirdSound: BirdFull2"));
         Play.Do("ui End");
         Assert.Null(Play.Find("TutorialScreen"));
+        Play.Do("ui Fase8Start");
+        Assert.NotNull(Play.Find("TutorialLevel8PC"));
+        Assert.Null(Play.Find("TutorialWin"));
         Assert.Empty(Engine.Errors);
     }
 }
