@@ -56,6 +56,8 @@ public class MainMenuBaiacu : MonoBehaviour
 
     public void GoAway()
     {
+        // A bite check still pending would bring it back to chasing.
+        CancelInvoke();
         speed = 5;
         state = 3;
         animator.SetTrigger("Touch");

@@ -66,6 +66,7 @@ public class MainMenuController : MonoBehaviour
     {
         mainMenuOverlay.SetActive(false);
         creditsOverlay.SetActive(true);
+        menuCrab.GoAway();
         menuTucano.GoBack();
         mainMenuPanel.SetActive(false);
         creditsPanel.SetActive(true);
@@ -156,6 +157,7 @@ public class MainMenuController : MonoBehaviour
     }
     public void Jogar()
     {
+        menuCrab.GoAway();
         menuGuara.GoBack();
         mainMenuOverlay.SetActive(false);
         selecaoOverlay.SetActive(true);

@@ -52,7 +52,9 @@ public class MainMenuGuara : MonoBehaviour
         state = 0;
         speed = 5f;
         animator.SetTrigger("Fly");
-        animator.SetBool("Attack",false);
+        animator.ResetTrigger("Attack");
+        // A step still pending from a click would land it mid-flight.
+        CancelInvoke();
         ballonLeft.SetActive(false);
     }
 

@@ -134,7 +134,7 @@ public class SoundsController : MonoBehaviour
                 musicVolume = slider.value;
                 PlayerPrefs.SetFloat("MusicVolume", musicVolume);
                 // Moving the music slider while muted clears the mute and saves it, so dragging
-                // always makes the music audible.
+                // always makes the music audible; the mute toggle is switched off to match.
                 if (PlayerPrefs.GetInt("MusicToggle") == 1)
                 {
                     for (int j = 0; j < sceneMusicAudioSource.Length; j++)
@@ -142,6 +142,11 @@ public class SoundsController : MonoBehaviour
                         sceneMusicAudioSource[j].mute = false;
                     }
                     PlayerPrefs.SetInt("MusicToggle", 0);
+                    for (int j = 0; j < volumeToggles.Length; j++)
+                    {
+                        if (volumeToggles[j].iD)
+                            volumeToggles[j].GetComponent<Toggle>().isOn = false;
+                    }
                 }
                 SetVolume();
                 return;
@@ -165,6 +170,11 @@ public class SoundsController : MonoBehaviour
                         sceneFXAudioSource[j].mute = false;
                     }
                     PlayerPrefs.SetInt("SoundToggle", 0);
+                    for (int j = 0; j < volumeToggles.Length; j++)
+                    {
+                        if (!volumeToggles[j].iD)
+                            volumeToggles[j].GetComponent<Toggle>().isOn = false;
+                    }
                 }
                 SetVolume();
                 return;
