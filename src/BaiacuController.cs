@@ -11,6 +11,7 @@ public class BaiacuController : MonoBehaviour
     public float swimSpeed = 3f;
     public float timeWaiting = 5f;
     public float timeChasing = 12f;
+    float timeChasingOri;
     float timeWaitingCount = 0f;
     float timeChasingCount = 0f;
     public GameObject foodTarget;
@@ -39,6 +40,7 @@ public class BaiacuController : MonoBehaviour
     private void Awake() {
         anim = GetComponent<Animator>();
         crab = FindAnyObjectByType<CrabController>();
+        timeChasingOri = timeChasing;
     }
     /// <summary>
     /// Music switches at once, but swimming waits screamTime seconds so the scream can play first.
@@ -191,8 +193,10 @@ public class BaiacuController : MonoBehaviour
                 }
                 timeChasingCount += Time.deltaTime;
             } else{
-                    // Resets so a new random point is picked if the food is raised again.
+                    // Resets so a new random point is picked if the food is raised again, and the
+                    // chase limit is back to its own while the food is in reach.
                     gotUp = false;
+                    timeChasing = timeChasingOri;
                     transform.position = Vector2.MoveTowards(transform.position, foodTarget.transform.position, swimSpeed * Time.deltaTime * 2f);
                     if(Vector3.Distance(transform.position, foodTarget.transform.position) < 0.2f){
                         // The copy without a collider stays for the eat animation, because the

@@ -111,7 +111,8 @@ public class CrabController : MonoBehaviour
 
     /// <summary>
     /// Turns raw input into the touch flag and handles keyboard pick-up and drop. On mobile touch
-    /// lasts from Began until Ended. On desktop it is true only on the frame Fire1 goes down.
+    /// lasts from Began until Ended or Canceled. On desktop it is true only on the frame Fire1 goes
+    /// down.
     /// </summary>
     private void InteractInput()
     {
@@ -129,6 +130,7 @@ public class CrabController : MonoBehaviour
                             touch = true;
                             break;
                         case TouchPhase.Ended:
+                        case TouchPhase.Canceled:
                             touch = false;
                             break;
                     }
@@ -146,6 +148,7 @@ public class CrabController : MonoBehaviour
                                 touch = true;
                                 break;
                             case TouchPhase.Ended:
+                            case TouchPhase.Canceled:
                                 touch = false;
                                 break;
                         }
@@ -157,8 +160,9 @@ public class CrabController : MonoBehaviour
                     touch = false;
                     if (Input.touchCount > 0)
                     {
-                        // The finger lifting after a launch re-arms input for the next tap.
-                        if (Input.GetTouch(0).phase == TouchPhase.Ended)
+                        // The finger lifting, or the touch being cancelled, after a launch
+                        // re-arms input for the next tap.
+                        if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
                         {
                             justLaunch = false;
                         }
@@ -427,9 +431,9 @@ public class CrabController : MonoBehaviour
 
                                 if (CheckBordersTouch(mousePos))
                                 {
-                                    // The early return skips the edge clamp and the velocity
-                                    // update for this frame, so the previous velocity carries on.
-                                    return;
+                                    // Leaving the switch keeps the previous input, which the edge
+                                    // clamp and the velocity update below still apply to.
+                                    break;
                                 }
                                 // Targets above the surface line are pulled down to it. For
                                 // example, a tap at y 3 with the surface at 1 becomes y 1.
@@ -497,7 +501,7 @@ public class CrabController : MonoBehaviour
 
                                 if (CheckBordersTouch(mousePos))
                                 {
-                                    return;
+                                    break;
                                 }
 
                                 if (mousePos.y > waterLimits[0].position.y)
@@ -611,7 +615,7 @@ public class CrabController : MonoBehaviour
 
                                     if (CheckBordersTouch(mousePos))
                                     {
-                                        return;
+                                        break;
                                     }
                                     if (mousePos.y > waterLimits[0].position.y)
                                     {

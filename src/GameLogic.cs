@@ -421,7 +421,9 @@ public class GameLogic : MonoBehaviour
 
     public void OptionsVoltar()
     {
-        if (gameWon)
+        // The win and lose screens and a tip balloon freeze time too; only the options menu is
+        // closed here.
+        if (gameWon || balloonPaused || winScreen.activeSelf || loseScreen.activeSelf)
         {
             return;
         }

@@ -61,6 +61,8 @@ public class ObstaclesController : MonoBehaviour
     /// </summary>
     public void SetObstacles(float faseTime, bool tucano, bool baiacu, bool guara)
     {
+        // Each round's start times count from the round's own start.
+        timer = 0;
         var levelSelection = FindAnyObjectByType<LevelSelectionControl>();
         // Levels 3, 8 and 13 override the Inspector ranges; the changes persist on this component
         // for later calls.

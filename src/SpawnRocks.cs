@@ -58,9 +58,10 @@ public class SpawnRocks : MonoBehaviour
 
     bool CheckRocksXDis(int i, float rockX)
     {
+        // The i rocks placed so far in this call are the last i in the list.
         for (int j = i; j > 0; j--)
         {
-            if (Mathf.Abs(rocks[j - 1].transform.position.x - rockX) < 2)
+            if (Mathf.Abs(rocks[rocks.Count - j].transform.position.x - rockX) < 2)
             {
                 return true;
             }

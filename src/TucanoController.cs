@@ -101,18 +101,23 @@ public class TucanoController : MonoBehaviour
         // No bird has anything to steal, so the toucan removes itself before setup.
         if (noDivis == false)
         {
-            Destroy(gameObject);
+            GetDestroy();
             return;
         }
 
         if (goRight == false)
         {
-            // Mirrors the shared hover and leave points on the obstacles controller, which changes
-            // them for everything that reads them later.
-            hoverTransform.position = new Vector3(-hoverTransform.position.x, hoverTransform.position.y, hoverTransform.position.z);
-            goAwayTransform.position = new Vector3(-goAwayTransform.position.x, goAwayTransform.position.y, goAwayTransform.position.z);
+            // Puts the shared hover and leave points on the obstacles controller on the left,
+            // whichever side an earlier toucan left them on.
+            hoverTransform.position = new Vector3(-Mathf.Abs(hoverTransform.position.x), hoverTransform.position.y, hoverTransform.position.z);
+            goAwayTransform.position = new Vector3(-Mathf.Abs(goAwayTransform.position.x), goAwayTransform.position.y, goAwayTransform.position.z);
 
             transform.Rotate(0, 180, 0);
+        }
+        else
+        {
+            hoverTransform.position = new Vector3(Mathf.Abs(hoverTransform.position.x), hoverTransform.position.y, hoverTransform.position.z);
+            goAwayTransform.position = new Vector3(Mathf.Abs(goAwayTransform.position.x), goAwayTransform.position.y, goAwayTransform.position.z);
         }
 
 
@@ -132,6 +137,13 @@ public class TucanoController : MonoBehaviour
 
     void GetDestroy()
     {
+        // On level 8 the rock tutorial's pause ends with the toucan, hit by a rock or not.
+        if (FindAnyObjectByType<LevelSelectionControl>().level == 8)
+        {
+            FindAnyObjectByType<ObstaclesController>().PauseGuara(false);
+            FindObjectOfType<TutorialHands>().StopRocks();
+            FindObjectOfType<SpawnFoods>().PauseSpawnning(false);
+        }
         FindAnyObjectByType<GameLogic>().DicaTucano(false);
         Destroy(gameObject);
     }
@@ -249,7 +261,7 @@ public class TucanoController : MonoBehaviour
     void Update()
     {
         // The target was destroyed, for example when fed, so the toucan leaves with nothing and is
-        // destroyed once it has flown off.
+        // destroyed, its tip with it, once it has flown off.
         if (birdTarget == null && started)
         {
             started = false;
@@ -257,7 +269,9 @@ public class TucanoController : MonoBehaviour
             bodySpriteRenderer.color = new Color(1, 1, 1);
 
             transform.DOMove(new Vector3(goAwayTransform.position.x, goAwayTransform.position.y, goAwayTransform.position.z), flySpeed);
-            Destroy(gameObject, flySpeed);
+            // A pending hover or steal would reach for the bird that is gone.
+            CancelInvoke();
+            Invoke("GetDestroy", flySpeed);
 
         }
 

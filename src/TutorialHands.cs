@@ -61,6 +61,8 @@ public class TutorialHands : MonoBehaviour
     {
         touchHand.SetActive(false);
         swipeHand.SetActive(false);
+        // A search still pending from the last throw would show the tap hand again.
+        CancelInvoke("SelectRock");
         state = 3;
     }
 
@@ -161,8 +163,8 @@ public class TutorialHands : MonoBehaviour
                     case 0:
                         break;
                     case 1:
-                        // A target that moves past maxXPos triggers a new search.
-                        if (foodTarget.transform.position.x < maxXPos) {
+                        // A target that is gone or moves past maxXPos triggers a new search.
+                        if (foodTarget != null && foodTarget.transform.position.x < maxXPos) {
                             touchHand.transform.position = foodTarget.transform.position + touchPos;
                             if (CheckFoods())
                             {
@@ -238,8 +240,16 @@ public class TutorialHands : MonoBehaviour
                     case 0:
                         break;
                     case 1:
-                        touchHand.transform.position = rockTarget.transform.position + touchPosRock;
-                        touchHand.transform.rotation = Quaternion.Euler(touchRotRock);
+                        // A target that is gone before it is picked gives way to the next rock.
+                        if (rockTarget == null)
+                        {
+                            SelectRock();
+                        }
+                        else
+                        {
+                            touchHand.transform.position = rockTarget.transform.position + touchPosRock;
+                            touchHand.transform.rotation = Quaternion.Euler(touchRotRock);
+                        }
                         if (CheckRocks())
                         {
                             state = 2;

@@ -85,6 +85,10 @@ public class LevelTests
         Throw(f.transform, f.power, bird.transform.position);
         Play.Do("wait 1");
         Assert.Equal("2", bird.nestDController.numerator1T.text);
+        // A finger held outside the play area while the crab swims leaves it inside the water.
+        var c = Crab.transform.position;
+        Play.Do($"click {At(new Vector3(7.9f, c.y))}", $"wait {S((7.5f - c.x) / Crab.swimSpeed)}", "drag 0 4.5 0 4.6");
+        Assert.True(Crab.transform.position.x <= LevelScene.WaterRight);
         Assert.Empty(Engine.Errors);
     }
 
@@ -134,6 +138,8 @@ public class LevelTests
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelSave"));
         Assert.Contains("GameLogic: Win (0.25)", Engine.Played);
+        Play.Do("key P");
+        Assert.Equal(0, Time.timeScale);
         Play.Do("ui NextLevel");
         Assert.Equal("Fase 2", Text("LevelText"));
         Assert.Equal(1, Time.timeScale);
@@ -152,6 +158,8 @@ public class LevelTests
         Play.Do("wait 30");
         Assert.True(Shown("LoseScreenTime"));
         Assert.Contains("GameLogic: Lose (0.25)", Engine.Played);
+        Play.Do("key Escape");
+        Assert.Equal(0, Time.timeScale);
         Play.Do("ui ReloadLevel");
         Assert.False(Shown("LoseScreen"));
         Assert.Equal("Fase 7", Text("LevelText"));

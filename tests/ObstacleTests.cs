@@ -26,12 +26,19 @@ public class ObstacleTests
         Assert.True(f.selected);
     }
 
-    /// <summary>Keyboard: swims down to the bottom, along to the rock, and picks it up.</summary>
-    static void PickRock(RockController r)
+    /// <summary>Keyboard: swims down to the bottom and along to the rock.</summary>
+    static void SwimToRock(RockController r)
     {
         Play.Do($"hold DownArrow {S((Crab.transform.position.y - LevelScene.WaterBottom) / Crab.swimSpeed + 0.05f)}");
         float dx = r.transform.position.x - Crab.transform.position.x;
-        Play.Do($"hold {(dx > 0 ? "RightArrow" : "LeftArrow")} {S(Mathf.Abs(dx) / Crab.swimSpeed)}", "key E");
+        Play.Do($"hold {(dx > 0 ? "RightArrow" : "LeftArrow")} {S(Mathf.Abs(dx) / Crab.swimSpeed)}");
+    }
+
+    /// <summary>Keyboard: swims to the rock and picks it up.</summary>
+    static void PickRock(RockController r)
+    {
+        SwimToRock(r);
+        Play.Do("key E");
         Assert.True(r.selected);
     }
 
@@ -172,6 +179,10 @@ public class ObstacleTests
     {
         Level(8);
         Until(() => Time.timeScale == 0, 10);
+        // The options button leaves the balloon's pause as it is.
+        Play.Do("ui OptionsButton");
+        Assert.Equal(0, Time.timeScale);
+        Assert.False(Shown("OptionsScreen"));
         var tucano = One<TucanoController>();
         Assert.Equal(One<ObstaclesController>().tucanoHoverPoint.position, tucano.transform.position);
         var label = Play.Find("TucanoBalloonRight").GetComponentInChildren<TMPro.TMP_Text>();
@@ -239,6 +250,33 @@ public class ObstacleTests
         Assert.False(tucano);
         Until(() => Fruit() != null, 3);
         Assert.False(One<ObstaclesController>().paused);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AToucanWhoseBirdIsFedFullLeavesAndTakesItsTipAlong()
+    {
+        // Seed 2: the pufferfish comes and goes first; the toucan picks the bird of ninths.
+        Level(9, seed: 2);
+        Until(() => One<BaiacuController>() != null, 20);
+        Until(() => One<BaiacuController>() == null, 20);
+        var bird = Object.FindObjectsOfType<BirdController>().First(b => b.denominator == 9);
+        FoodController f = null;
+        Until(() => (f = Object.FindObjectsOfType<FoodController>().FirstOrDefault(x => x.slices == 9 && x.equalD && x.transform.position.x < -3)) != null, 20);
+        PickFruit(f);
+        Play.Do("wait 0.3");
+        for (int i = 0; i < 9 - bird.numerator1; i++) Slice(f, i);
+        var rock = Object.FindObjectsOfType<RockController>().OrderBy(r => Mathf.Abs(r.transform.position.x - Crab.transform.position.x)).First();
+        SwimToRock(rock);
+        Until(() => One<TucanoController>() != null, 40);
+        Throw(f.transform, f.power, bird.transform.position);
+        Play.Do("wait 0.1", "key E");
+        Assert.True(rock.selected);
+        Assert.True(Shown("DicaTucano"));
+        Play.Do("wait 2.1");
+        Assert.False(bird);
+        Assert.Null(One<TucanoController>());
+        Assert.False(Shown("DicaTucano"));
         Assert.Empty(Engine.Errors);
     }
 
