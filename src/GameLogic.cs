@@ -318,10 +318,10 @@ public class GameLogic : MonoBehaviour
             gameWon = true;
             obstaclesController.paused = true;
             FindObjectOfType<SpawnFoods>().PauseSpawnning(true);
-            FoodController[] childs = FindObjectsOfType<FoodController>();
-            for (int i = 0; i < childs.Length; i++)
+            FoodController[] foods = FindObjectsOfType<FoodController>();
+            for (int i = 0; i < foods.Length; i++)
             {
-                Destroy(childs[i].gameObject);
+                Destroy(foods[i].gameObject);
             }
             FindAnyObjectByType<CrabController>().pause = true;
             FindObjectOfType<WinGameBirds>().ActivateBirds();

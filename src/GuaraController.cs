@@ -76,12 +76,12 @@ public class GuaraController : MonoBehaviour
         crab = FindObjectOfType<CrabController>();
         crab.WaterDown();
         FindObjectOfType<SpawnFoods>().PauseSpawnning(true);
-        FoodController[] childs1 = FindObjectsOfType<FoodController>();
-        for (int i = 0; i < childs1.Length; i++)
+        FoodController[] foods = FindObjectsOfType<FoodController>();
+        for (int i = 0; i < foods.Length; i++)
         {
-            if (!childs1[i].hasLaunch)
+            if (!foods[i].hasLaunch)
             {
-                Destroy(childs1[i].gameObject);
+                Destroy(foods[i].gameObject);
             }
         }
         waterOriY = water.transform.position.y;

@@ -219,27 +219,27 @@ public class SoundsController : MonoBehaviour
             switch (volumeSliders[i].slidersID)
             {
                 case 0:
-                    Slider slider = volumeSliders[i].GetComponent<Slider>();
-                    slider.value = masterVolume;
+                    Slider masterSlider = volumeSliders[i].GetComponent<Slider>();
+                    masterSlider.value = masterVolume;
                     // The listener ignores the value passed in and reads the slider again through
                     // SetMasterVolume.
-                    slider.onValueChanged.AddListener((float x) =>
+                    masterSlider.onValueChanged.AddListener((float x) =>
                     {
                         SetMasterVolume();
                     });
                     break;
                 case 1:
-                    Slider slider1 = volumeSliders[i].GetComponent<Slider>();
-                    slider1.value = musicVolume;
-                    slider1.onValueChanged.AddListener((float x) =>
+                    Slider musicSlider = volumeSliders[i].GetComponent<Slider>();
+                    musicSlider.value = musicVolume;
+                    musicSlider.onValueChanged.AddListener((float x) =>
                     {
                         SetMusicVolume();
                     });
                     break;
                 case 2:
-                    Slider slider2 = volumeSliders[i].GetComponent<Slider>();
-                    slider2.value = fXVolume;
-                    slider2.onValueChanged.AddListener((float x) =>
+                    Slider fxSlider = volumeSliders[i].GetComponent<Slider>();
+                    fxSlider.value = fXVolume;
+                    fxSlider.onValueChanged.AddListener((float x) =>
                     {
                         SetFXVolume();
                     });

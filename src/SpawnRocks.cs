@@ -50,9 +50,9 @@ public class SpawnRocks : MonoBehaviour
                 spawnPos = new Vector3(rockX, rockY, 0);
             }
 
-            GameObject rocki = Instantiate(rock[Random.Range(0, rock.Length)], spawnPos, Quaternion.identity);
-            rocki.transform.parent = null;
-            rocks.Add(rocki);
+            GameObject spawnedRock = Instantiate(rock[Random.Range(0, rock.Length)], spawnPos, Quaternion.identity);
+            spawnedRock.transform.parent = null;
+            rocks.Add(spawnedRock);
         }
     }
 

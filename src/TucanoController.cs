@@ -39,7 +39,7 @@ public class TucanoController : MonoBehaviour
         hoverTransform = obstaclesController.tucanoHoverPoint;
         goAwayTransform = obstaclesController.tucanoGoAwayPoint;
 
-        bool noDivis = false;
+        bool hasTarget = false;
 
         // Level 8 is a rock tutorial. Guara and spawning are paused and the toucan hovers almost
         // forever until a rock hits it.
@@ -74,7 +74,7 @@ public class TucanoController : MonoBehaviour
                 {
                     continue;
                 }
-                noDivis = true;
+                hasTarget = true;
                 birdTarget = birdControllers[i];
                 if (birdControllers[i].gameObject.transform.position.x > 0)
                 {
@@ -86,7 +86,7 @@ public class TucanoController : MonoBehaviour
             }
             else if (birdControllers[i].numerator1 != 0 || birdControllers[i].numerator2 != 0)
             {
-                noDivis = true;
+                hasTarget = true;
                 birdTarget = birdControllers[i];
                 if (birdControllers[i].gameObject.transform.position.x > 0)
                 {
@@ -99,7 +99,7 @@ public class TucanoController : MonoBehaviour
         }
 
         // No bird has anything to steal, so the toucan removes itself before setup.
-        if (noDivis == false)
+        if (hasTarget == false)
         {
             GetDestroy();
             return;

@@ -47,8 +47,8 @@ public class TutorialCursor : MonoBehaviour
     {
         if (!isM)
         {
-            var tempA = press.main;
-            tempA.loop = true;
+            var main = press.main;
+            main.loop = true;
             press.Play();
             fc.CursorDragS(true);
         }
@@ -62,8 +62,8 @@ public class TutorialCursor : MonoBehaviour
     {
         if (!isM)
         {
-            var tempA = press.main;
-            tempA.loop = false;
+            var main = press.main;
+            main.loop = false;
             // The drag ends before the launch, so Update stops drawing the preview.
             fc.CursorDragS(false);
             fc.CursorUp(true);

@@ -99,37 +99,37 @@ public class WinGameBirds : MonoBehaviour
         
     }
 
-    IEnumerator LerpPosition(GameObject objStartPosition, Vector3 targetPosition, Vector3 targetPosition2, float duration)
+    IEnumerator LerpPosition(GameObject bird, Vector3 targetPosition, Vector3 targetPosition2, float duration)
     {
         float time = 0;
-        Vector3 startPosition = objStartPosition.transform.position;
+        Vector3 startPosition = bird.transform.position;
 
         while (time < duration)
         {
 
-            objStartPosition.transform.position = Vector3.Lerp(startPosition, targetPosition, time / duration);
+            bird.transform.position = Vector3.Lerp(startPosition, targetPosition, time / duration);
             time += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
-        objStartPosition.transform.position = targetPosition;
+        bird.transform.position = targetPosition;
         // Turns the bird to face back and moves its first child to layer 6. It then returns at
         // half speed, because the duration is doubled.
-        objStartPosition.transform.Rotate(Vector3.up * 180);
-        objStartPosition.transform.GetChild(0).gameObject.layer = 6;
+        bird.transform.Rotate(Vector3.up * 180);
+        bird.transform.GetChild(0).gameObject.layer = 6;
 
         duration *= 2;
         time = 0;
-        startPosition = objStartPosition.transform.position;
+        startPosition = bird.transform.position;
 
         while (time < duration)
         {
 
-            objStartPosition.transform.position = Vector3.Lerp(startPosition, targetPosition2, time / duration);
+            bird.transform.position = Vector3.Lerp(startPosition, targetPosition2, time / duration);
             time += Time.deltaTime;
             yield return null;
         }
-        objStartPosition.transform.position = targetPosition2;
-        Destroy(objStartPosition);
+        bird.transform.position = targetPosition2;
+        Destroy(bird);
         
     }
 
@@ -142,21 +142,21 @@ public class WinGameBirds : MonoBehaviour
         for (int i = 0; i < array1.Length; i++)
         {
             int rnd = Random.Range(i, array1.Length);
-            Transform tempGO = array1[i];
+            Transform temp = array1[i];
             array1[i] = array1[rnd];
-            array1[rnd] = tempGO;
+            array1[rnd] = temp;
 
-            tempGO = array2[i];
+            temp = array2[i];
             array2[i] = array2[rnd];
-            array2[rnd] = tempGO;
+            array2[rnd] = temp;
 
-            tempGO = array3[i];
+            temp = array3[i];
             array3[i] = array3[rnd];
-            array3[rnd] = tempGO;
+            array3[rnd] = temp;
 
-            tempGO = array4[i];
+            temp = array4[i];
             array4[i] = array4[rnd];
-            array4[rnd] = tempGO;
+            array4[rnd] = temp;
         }
     }
 }
