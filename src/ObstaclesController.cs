@@ -95,29 +95,29 @@ public class ObstaclesController : MonoBehaviour
             // A round time of zero is treated as 60 seconds.
             if (faseTime == 0)
                 faseTime = 60;
-            baiacuStartTime = Random.Range(baiacuMinTime, baiacuMaxTime) * 1f / 100f * faseTime;
+            baiacuStartTime = Random.Range(baiacuMinTime, baiacuMaxTime) / 100f * faseTime;
             print("Baiacu: " + baiacuStartTime);
             baiacuS = false;
             if (tucano)
             {
-                int groupNum = 0;
+                int rolls = 0;
                 do
                 {
-                    tucanoStartTime = Random.Range(tucanoMinTime, tucanoMaxTime) * 1f / 100f * faseTime;
-                    groupNum++;
+                    tucanoStartTime = Random.Range(tucanoMinTime, tucanoMaxTime) / 100f * faseTime;
+                    rolls++;
                 } while (tucanoStartTime >= baiacuStartTime - tucanoTotalTime && tucanoStartTime <= baiacuStartTime + baiacuTotalTime);
-                print("Tucano: " + tucanoStartTime+" rodado: "+groupNum);
+                print("Tucano: " + tucanoStartTime+" rodado: "+rolls);
                 tucanoS = false;
                 if (guara)
                 {
-                    groupNum = 0;
+                    rolls = 0;
                     do
                     {
-                        guaraStartTime = Random.Range(guaraMinTime, guaraMaxTime) * 1f / 100f * faseTime;
-                        groupNum++;
+                        guaraStartTime = Random.Range(guaraMinTime, guaraMaxTime) / 100f * faseTime;
+                        rolls++;
                     } while ((guaraStartTime >= tucanoStartTime - guaraTotalTime && guaraStartTime <= tucanoStartTime + tucanoTotalTime) 
                              || (guaraStartTime >= baiacuStartTime - guaraTotalTime && guaraStartTime <= baiacuStartTime + baiacuTotalTime));
-                    print("Guara: " + guaraStartTime+" rodado: "+groupNum);
+                    print("Guara: " + guaraStartTime+" rodado: "+rolls);
                     guaraS = false;
                 }
                 else
