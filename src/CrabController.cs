@@ -264,19 +264,17 @@ public class CrabController : MonoBehaviour
                     gL.DicaSele(false);
                     gL.DicaTraj(false);
 
-                    GameObject last = lastInteractObj;
-
-                    if (last.GetComponent<FoodController>() != null)
+                    if (lastInteractObj.GetComponent<FoodController>() != null)
                     {
-                        last.GetComponent<FoodController>().EnableAllFoodColiders(true);
+                        lastInteractObj.GetComponent<FoodController>().EnableAllFoodColiders(true);
                     }
 
-                    if (last.GetComponent<RockController>() != null)
+                    if (lastInteractObj.GetComponent<RockController>() != null)
                     {
-                        FindObjectOfType<SpawnRocks>().CheckRocks(last);
+                        FindObjectOfType<SpawnRocks>().CheckRocks(lastInteractObj);
                     }
 
-                    Destroy(last);
+                    Destroy(lastInteractObj);
 
                     StoppedHolding();
                 }
@@ -339,11 +337,9 @@ public class CrabController : MonoBehaviour
         gL.DicaSele(false);
         gL.DicaTraj(false);
 
-        GameObject last = lastInteractObj;
-
-        if (last.GetComponent<FoodController>() != null)
+        if (lastInteractObj.GetComponent<FoodController>() != null)
         {
-            last.GetComponent<FoodController>().EnableAllFoodColiders(true);
+            lastInteractObj.GetComponent<FoodController>().EnableAllFoodColiders(true);
         }
 
         // StoppedHolding also deactivates the food buttons on mobile, so this call and that one
@@ -353,12 +349,12 @@ public class CrabController : MonoBehaviour
             fb.Activate(false);
         }
 
-        if (last.GetComponent<RockController>() != null)
+        if (lastInteractObj.GetComponent<RockController>() != null)
         {
-            FindObjectOfType<SpawnRocks>().CheckRocks(last);
+            FindObjectOfType<SpawnRocks>().CheckRocks(lastInteractObj);
         }
 
-        Destroy(last);
+        Destroy(lastInteractObj);
 
 
 

@@ -130,8 +130,7 @@ public class FoodController : MonoBehaviour
 
         // Read after the segments are created. segments[0] exists on both branches, so it gives
         // the unselected colour that RemovePart restores.
-        SpriteRenderer segRend = segments[0].GetComponent<SpriteRenderer>();
-        segmentOriColor = segRend.color;
+        segmentOriColor = segments[0].GetComponent<SpriteRenderer>().color;
     }
 
     /// <summary>

@@ -61,8 +61,7 @@ public class FoodControllerTutorial : MonoBehaviour
             segmentRenderer.material.SetFloat("_Angle", 270 + (360 / slices) * i);
         }
 
-        SpriteRenderer segmentRenderer2 = segments[0].GetComponent<SpriteRenderer>();
-        segmentOriColor = segmentRenderer2.color;
+        segmentOriColor = segments[0].GetComponent<SpriteRenderer>().color;
     }
 
     public void AddPart()

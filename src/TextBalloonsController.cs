@@ -24,7 +24,6 @@ public class TextBalloonsController : MonoBehaviour
     [SerializeField, TextArea(1, 5)] string[] balloonLines;
 
     public bool currentLineShown;
-    bool CurrentLineShown { get => currentLineShown; set => currentLineShown = value; }
 
     public float delayTimer = 1;
 
@@ -48,7 +47,7 @@ public class TextBalloonsController : MonoBehaviour
             // same typewriter.
             tucanoTW[0].onTextShowed.AddListener(() =>
             {
-                CurrentLineShown = true;
+                currentLineShown = true;
             });
         }
         else
@@ -57,7 +56,7 @@ public class TextBalloonsController : MonoBehaviour
             tucanoTW[1].ShowText(balloonLines[0]);
             tucanoTW[1].onTextShowed.AddListener(() =>
             {
-                CurrentLineShown = true;
+                currentLineShown = true;
             });
         }
 
@@ -69,7 +68,7 @@ public class TextBalloonsController : MonoBehaviour
         baiacuTW.ShowText(balloonLines[1]);
         baiacuTW.onTextShowed.AddListener(() =>
         {
-            CurrentLineShown = true;
+            currentLineShown = true;
         });
 
     }
@@ -82,7 +81,7 @@ public class TextBalloonsController : MonoBehaviour
             guaraTW[0].ShowText(balloonLines[2]);
             guaraTW[0].onTextShowed.AddListener(() =>
             {
-                CurrentLineShown = true;
+                currentLineShown = true;
             });
         }
         else
@@ -91,7 +90,7 @@ public class TextBalloonsController : MonoBehaviour
             guaraTW[1].ShowText(balloonLines[2]);
             guaraTW[1].onTextShowed.AddListener(() =>
             {
-                CurrentLineShown = true;
+                currentLineShown = true;
             });
         }
 
