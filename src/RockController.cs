@@ -40,7 +40,7 @@ public class RockController : MonoBehaviour
             selected = false;
             hasLaunch = true;
             var Crab = FindAnyObjectByType<CrabController>();
-            Crab.crabState = 0;
+            Crab.crabState = CrabController.CrabState.Land;
             Crab.justLaunch = true;
             Crab.StoppedHolding();
             var rb = GetComponent<Rigidbody2D>();
@@ -69,14 +69,14 @@ public class RockController : MonoBehaviour
             if(Vector3.Distance(mousePos, transform.position) > 0.6f)
             {
                 beingLaunch = true;
-                Crab.crabState = 3;
+                Crab.crabState = CrabController.CrabState.Throw;
                 Vector3 v0 = transform.position;
                 Vector3 v = (v0 - mousePos) * power;
                 fT.ShowTrajectory(v0,v);
             }
             else
             {
-                Crab.crabState = 2;
+                Crab.crabState = CrabController.CrabState.Holded;
                 beingLaunch = false;
                 fT.HideTrajectory();
             }
