@@ -3,14 +3,13 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>Scene 2, a level: one test a job (7–15, 23), then the rules they rest on.</summary>
+/// <summary>Scene 2, a level: what a player does there, then the rules it rests on.</summary>
 public class LevelTests
 {
     static float Sun => One<TimeController>().sunSpriteRenderer.material.GetFloat("_Arc1");
 
     static BirdController Bird(int denominator) => Object.FindObjectsOfType<BirdController>().First(b => b.denominator == denominator);
 
-    // Job 7
     [Fact]
     public void Level11IsSetUpFromLevelController()
     {
@@ -29,7 +28,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 8
     [Fact]
     public void KeyboardSwimsToAFruitPicksItUpAndDropsIt()
     {
@@ -51,7 +49,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 9
     [Fact]
     public void MouseMovesTheCrabFetchesAFruitAndRightClickDropsIt()
     {
@@ -69,7 +66,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 10
     [Fact]
     public void TouchFetchesAFruitThePlusButtonCutsAndADragThrowsIt()
     {
@@ -92,7 +88,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 11
     [Fact]
     public void AClickedSliceShowsTheFractionAndAThrowFeedsTheNest()
     {
@@ -116,7 +111,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 12, and the win of job 13
     [Fact]
     public void AFullBirdFliesLandsAndTheLevelIsWonThenNextLevel()
     {
@@ -146,7 +140,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 13
     [Fact]
     public void TimeRunningOutChangesTheMusicThenLoses()
     {
@@ -166,7 +159,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 14
     [Fact]
     public void EscapePausesWithTheOptionsAndTheEyeAndResumesWithTheTips()
     {
@@ -188,7 +180,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 15
     [Fact]
     public void QSpeedsUpTimeAndPitchAndFSwitchesTheMusic()
     {
@@ -206,7 +197,6 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 23
     [Fact]
     public void WinningLevel18StartsTheBirdWavesAndTheLoopingWinMusic()
     {

@@ -5,7 +5,7 @@ using Xunit;
 using static Play;
 using Object = UnityEngine.Object;
 
-/// <summary>The obstacles, rocks, balloons and guides of a level: one test a job (16–21), then the
+/// <summary>The obstacles, rocks, balloons and guides of a level: a test for each, then the
 /// rules they rest on. The seeds fix when the fruit and the animals come.</summary>
 public class ObstacleTests
 {
@@ -52,7 +52,6 @@ public class ObstacleTests
 
     static string[] Numerators() => Object.FindObjectsOfType<BirdController>().OrderBy(b => b.transform.position.x).Select(b => b.nestDController.numerator1T.text).ToArray();
 
-    // Job 16
     [Fact]
     public void TheToucanComesHoversOverABirdWithFoodAndStealsASlice()
     {
@@ -80,7 +79,6 @@ public class ObstacleTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 17
     [Fact]
     public void ThePufferfishChasesTheHeldFruitAndEatsItWhileItsMusicPlays()
     {
@@ -108,7 +106,6 @@ public class ObstacleTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 18
     [Fact]
     public void TheGuaraDrainsTheWaterChasesTheCrabAndItsBeakLosesTheLevel()
     {
@@ -140,7 +137,6 @@ public class ObstacleTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 19
     [Fact]
     public void ThrownRocksSpinLeaveTheScreenAndAreRestockedAfterTheLast()
     {
@@ -173,7 +169,6 @@ public class ObstacleTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 20
     [Fact]
     public void TheToucanBalloonPausesTheGameUntilAKeyOnceTheLineIsTyped()
     {
@@ -202,7 +197,6 @@ public class ObstacleTests
         Assert.Empty(Engine.Errors);
     }
 
-    // Job 21
     [Fact]
     public void Level1GuideHandsPointAtAFruitThenWhereToThrow()
     {
