@@ -138,17 +138,12 @@ public class TucanoController : MonoBehaviour
     void GetDestroy()
     {
         // On level 8 the rock tutorial's pause ends with the toucan, hit by a rock or not.
-        if (FindAnyObjectByType<LevelSelectionControl>().level == 8)
-        {
-            FindAnyObjectByType<ObstaclesController>().PauseGuara(false);
-            FindObjectOfType<TutorialHands>().StopRocks();
-            FindObjectOfType<SpawnFoods>().PauseSpawnning(false);
-        }
+        EndRockTutorial();
         FindAnyObjectByType<GameLogic>().DicaTucano(false);
         Destroy(gameObject);
     }
 
-    void HitByRock()
+    void EndRockTutorial()
     {
         if (FindAnyObjectByType<LevelSelectionControl>().level == 8)
         {
@@ -156,6 +151,11 @@ public class TucanoController : MonoBehaviour
             FindObjectOfType<TutorialHands>().StopRocks();
             FindObjectOfType<SpawnFoods>().PauseSpawnning(false);
         }
+    }
+
+    void HitByRock()
+    {
+        EndRockTutorial();
 
         bodySpriteRenderer.color = new Color(1, .5f, .5f);
         animator.SetTrigger("Hit");
