@@ -94,8 +94,8 @@ public class LevelTests
         Level(1);
         Play.Do("wait 2.1");
         var f = Fruit();
-        SwimTo(f);
-        Play.Do("key E", "wait 0.3");
+        PickFruit(f);
+        Play.Do("wait 0.3");
         Assert.True(Shown("DicaSele"));
         Slice(f, 0);
         Assert.Equal("1", Text("Numerator"));
@@ -117,8 +117,8 @@ public class LevelTests
         Level(1);
         Play.Do("wait 2.1");
         var f = Fruit();
-        SwimTo(f);
-        Play.Do("key E", "wait 0.3");
+        PickFruit(f);
+        Play.Do("wait 0.3");
         for (int i = 0; i < 3; i++) Slice(f, i);
         Assert.Equal("3", Text("Numerator"));
         Throw(f.transform, f.power, One<BirdController>().transform.position);
@@ -283,8 +283,8 @@ public class LevelTests
         Level(1);
         Play.Do("wait 2.1");
         var f = Fruit();
-        SwimTo(f);
-        Play.Do("key E", "wait 0.3");
+        PickFruit(f);
+        Play.Do("wait 0.3");
         Slice(f, 0);
         Play.Do($"drag {At(f.transform.position)} {At(f.transform.position + new Vector3(0.3f, -0.2f))}", "wait 1");
         Assert.False(f.hasLaunch);

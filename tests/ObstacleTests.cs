@@ -18,14 +18,6 @@ public class ObstacleTests
         Assert.True(done());
     }
 
-    /// <summary>Keyboard: swims level with the fruit, then left until in reach, and picks it up.</summary>
-    static void PickFruit(FoodController f)
-    {
-        SwimTo(f);
-        Play.Do("key E");
-        Assert.True(f.selected);
-    }
-
     /// <summary>Keyboard: swims down to the bottom and along to the rock.</summary>
     static void SwimToRock(RockController r)
     {

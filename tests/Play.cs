@@ -61,6 +61,14 @@ public static class Play
         Do($"hold LeftArrow {S((dx - 1) / (Crab.swimSpeed + 1))}");
     }
 
+    /// <summary>Keyboard: swims to the fruit and picks it up.</summary>
+    public static void PickFruit(FoodController f)
+    {
+        SwimTo(f);
+        Do("key E");
+        Assert.True(f.selected);
+    }
+
     /// <summary>Clicks the middle of slice i of the held fruit.</summary>
     public static void Slice(FoodController f, int i)
     {
